@@ -1,0 +1,31 @@
+using System.Web.Script.Serialization;
+
+namespace AjaxFrame
+{
+    /// <summary>
+    /// JavaScript序列化及反序列化
+    /// </summary>
+    public class JavascriptSer
+    {
+        public JavascriptSer()
+        {}
+
+        public static string Serializer(object obj)
+        {
+            JavaScriptSerializer jArr = new JavaScriptSerializer();
+            // JavaScriptSerializer enforces a maximum output length and throws on longer JSON.
+            return jArr.Serialize(obj);
+        }
+
+        /// <summary>
+        /// JavaScript反序列化
+        /// </summary>
+        /// <param name="str">反序列化字符串</param>
+        public static T DeSerializer<T>(string str)
+        {
+            JavaScriptSerializer jArr = new JavaScriptSerializer();
+            // Throws if the text is not valid JSON or cannot be converted to T.
+            return jArr.Deserialize<T>(str);
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Linq;
+using System.IO;
+
+namespace RandomNamesModel
+{
+    /// <summary>
+    /// 说明：
+    /// 功能：记录日志
+    /// </summary>
+    public class ExceptionLogs
+    {
+        /// <summary>
+        /// 追加日志信息
+        /// </summary>
+        public static void appendLogs(string ClassName, string ExceptionManage, string MethodName)
+        {
+            // Any failure while opening or writing the log is caught and only echoed to the
+            // console, so a logging call never throws back into the caller.
+            try
+            {
+                // Each call reopens the file in append mode, so entries pile up across runs and
+                // nothing is ever truncated.
+                FileStream fs = new FileStream(System.Environment.SystemDirectory + "\\RandomNames.log", FileMode.Append, FileAccess.Write);
+                StreamWriter sw = new StreamWriter(fs);
+                sw.WriteLine(DateTime.Now + "  " + ClassName + "中的" + MethodName + "方法  " + ExceptionManage);
+                sw.Close();
+                fs.Close();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+    }
+}
