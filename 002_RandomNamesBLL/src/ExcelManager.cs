@@ -29,7 +29,7 @@ namespace RandomNamesBLL
                 for (int i = 0; i < list[key].Count; i++)
                 {
                     DataRow viewDR = viewDataTable.NewRow();
-                    viewDR[0] = list[key][i].StuNo;
+                    viewDR[0] = list[key][i].StuNo.StuNo;
                     viewDR[1] = list[key][i].OptionA;
                     viewDR[2] = list[key][i].OptionB;
                     viewDR[3] = list[key][i].OptionC;
