@@ -3,7 +3,7 @@
 # installing Mono first when it is missing.
 set -e
 cd "$(dirname "$0")"
-if ! command -v mono >/dev/null; then
+if ! dpkg -s mono-devel >/dev/null 2>&1; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel
 fi
