@@ -58,9 +58,8 @@ namespace Microsoft.Office.Interop.Excel
         {
             using (StreamWriter writer = new StreamWriter(Filename.ToString()))
             {
-                for (int i = 1; i <= sheets.Count; i++)
+                foreach (Worksheet sheet in sheets.list)
                 {
-                    Worksheet sheet = (Worksheet)sheets[i];
                     writer.WriteLine(sheet.Name);
                     sheet.Cells.Write(writer);
                 }
@@ -70,17 +69,12 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Sheets
     {
-        private List<Worksheet> list = new List<Worksheet>();
+        internal List<Worksheet> list = new List<Worksheet>();
 
         public Sheets()
         {
             for (int i = 0; i < 3; i++)
                 Add(null, null, null, null);
-        }
-
-        public int Count
-        {
-            get { return list.Count; }
         }
 
         /// <summary>
