@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using AjaxFrame;
 using RandomNamesModel;
 using Xunit;
@@ -20,6 +21,11 @@ namespace RandomNames.Tests
         {
             return 2;
         }
+
+        [AjaxMethod(MethodName = "Clear")]
+        public void Clear()
+        {
+        }
     }
 
     public class AjaxFrameTests
@@ -33,6 +39,14 @@ namespace RandomNames.Tests
             Assert.Equal("2", AjaxAction.ResponseText);
             AjaxAction.ExecuteRedirect(new Page(), "Missing");
             Assert.Equal("2", AjaxAction.ResponseText);
+            AjaxAction.ExecuteRedirect(new Page(), "Clear");
+            Assert.Equal("", AjaxAction.ResponseText);
+
+            AjaxAction.ExecuteRedirect(new Page(), "Hello", "Li");
+            Thread other = new Thread(() => AjaxAction.ExecuteRedirect(new Page(), "Hello", "Wang"));
+            other.Start();
+            other.Join();
+            Assert.Equal("Hello Li", AjaxAction.ResponseText);
         }
 
         [Fact]

@@ -19,8 +19,9 @@ namespace AjaxFrame
     public class AjaxAction
     {
         /// <summary>
-        /// Static, so every caller shares one slot, and it holds the last result written.
+        /// One slot per thread, so each request reads the last result written on its own thread.
         /// </summary>
+        [ThreadStatic]
         public static string ResponseText;
         /// <summary>
         /// 执行AJAX请求方法
@@ -47,9 +48,9 @@ namespace AjaxFrame
                     {
                         // 执行方法
                         if(objs!=null && objs.Length>0 && objs[0]!=null)
-                            ResponseText = m.Invoke(obj, objs).ToString();
+                            ResponseText = Convert.ToString(m.Invoke(obj, objs));
                         else
-                            ResponseText = m.Invoke(obj, null).ToString();
+                            ResponseText = Convert.ToString(m.Invoke(obj, null));
                         // Only the first public method whose tag matches runs. If none matches,
                         // ResponseText keeps its previous value.
                         break;
