@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using RandomNamesBLL;
 using RandomNamesModel;
 using Xunit;
@@ -53,6 +54,10 @@ namespace RandomNames.Tests
             StudentInfoManager.DelStuFromList("002", "早读.HONG");
 
             Assert.Equal(new[] { "001", "003" }, StudentInfoManager.GetStuListByClassId("早读.HONG"));
+
+            string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RandomNames.log");
+            Assert.Empty(StudentInfoManager.GetStuListByClassId("晚读.HONG"));
+            Assert.Contains("getStuListByClassId", File.ReadAllLines(log).Last());
         }
     }
 }

@@ -20,8 +20,9 @@ namespace RandomNamesModel
             try
             {
                 // Each call reopens the file in append mode, so entries pile up across runs and
-                // nothing is ever truncated.
-                FileStream fs = new FileStream(System.Environment.SystemDirectory + "\\RandomNames.log", FileMode.Append, FileAccess.Write);
+                // nothing is ever truncated. The file sits in the user's own data folder, which a
+                // user without administrator rights can write.
+                FileStream fs = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RandomNames.log"), FileMode.Append, FileAccess.Write);
                 StreamWriter sw = new StreamWriter(fs);
                 sw.WriteLine(DateTime.Now + "  " + ClassName + "中的" + MethodName + "方法  " + ExceptionManage);
                 sw.Close();
