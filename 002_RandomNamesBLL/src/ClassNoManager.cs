@@ -59,12 +59,14 @@ namespace RandomNamesBLL
                 {
                     Directory.CreateDirectory(Directory.GetCurrentDirectory() + "/宏/");
                 }
-                FileStream fs = new FileStream(Directory.GetCurrentDirectory() + "/宏/" + hong.Name + ".HONG",
-                    FileMode.Create, FileAccess.Write);
-                BinaryFormatter formatter = new BinaryFormatter();
+                using (FileStream fs = new FileStream(Directory.GetCurrentDirectory() + "/宏/" + hong.Name + ".HONG",
+                    FileMode.Create, FileAccess.Write))
+                {
+                    BinaryFormatter formatter = new BinaryFormatter();
 
-                formatter.Serialize(fs, hong);
-                fs.Close();
+                    formatter.Serialize(fs, hong);
+                    fs.Close();
+                }
             }
             catch (Exception ex)
             {

@@ -76,12 +76,14 @@ namespace RandomNamesBLL
             Hong hong = new Hong();
             try
             {
-                FileStream fs = new FileStream(Directory.GetCurrentDirectory() + "/宏/" + name, FileMode.Open,
-                    FileAccess.Read);
-                BinaryFormatter formatter = new BinaryFormatter();
+                using (FileStream fs = new FileStream(Directory.GetCurrentDirectory() + "/宏/" + name, FileMode.Open,
+                    FileAccess.Read))
+                {
+                    BinaryFormatter formatter = new BinaryFormatter();
 
-                hong = (Hong)formatter.Deserialize(fs);
-                fs.Close();
+                    hong = (Hong)formatter.Deserialize(fs);
+                    fs.Close();
+                }
             }
             catch (Exception ex)
             {

@@ -160,9 +160,9 @@ namespace RandomNamesDAL
         {
             string sql = @"select*from classno where classid=@classid";
             SqlParameter sqlparam = new SqlParameter("@classid", classid);
-            // Indexing [0] throws NullReferenceException when no class has this id, because the
-            // helper returns null rather than an empty list.
-            return GetClassNosBySql(sql, sqlparam)[0];
+            // The helper returns null rather than an empty list, so a missing class gives null.
+            IList<ClassNo> classnolist = GetClassNosBySql(sql, sqlparam);
+            return classnolist == null ? null : classnolist[0];
         }
     }   
 }

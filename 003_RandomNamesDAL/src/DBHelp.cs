@@ -161,9 +161,9 @@ namespace RandomNamesDAL
                 mydatareader = command.ExecuteReader(CommandBehavior.CloseConnection);
                 
             }
-            catch (SqlException e)
+            catch (Exception e)
             {
-                // Closes the connection on a SQL failure, because no reader exists yet to own it.
+                // Closes the connection on any failure, because no reader exists yet to own it.
                 connection.Close();
                 throw e;
             }
