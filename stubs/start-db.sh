@@ -1,7 +1,7 @@
 #!/bin/bash
 # Stand-in for the SQL Server database the DAL was written for: installs Debian's PostgreSQL when
 # it is missing, starts it, and makes a fresh database "studentinfo" (role and password the same)
-# from 003_RandomNamesDAL/StudentInfo.sql, as the "StudentInfo" connection string names it.
+# from RandomNamesDAL/StudentInfo.sql, as the "StudentInfo" connection string names it.
 set -e
 cd "$(dirname "$0")/.."
 if ! command -v pg_lsclusters >/dev/null || [ -z "$(pg_lsclusters -h)" ]; then
@@ -13,4 +13,4 @@ pg_ctlcluster "$version" "$cluster" status >/dev/null || pg_ctlcluster "$version
 PGOPTIONS="-c client_min_messages=warning" runuser -u postgres -- psql -q -v ON_ERROR_STOP=1 \
     -c "drop database if exists studentinfo with (force)" -c "drop role if exists studentinfo" \
     -c "create role studentinfo login password 'studentinfo'" -c "create database studentinfo owner studentinfo"
-PGPASSWORD=studentinfo psql -q -v ON_ERROR_STOP=1 -h localhost -U studentinfo -d studentinfo -f 003_RandomNamesDAL/StudentInfo.sql
+PGPASSWORD=studentinfo psql -q -v ON_ERROR_STOP=1 -h localhost -U studentinfo -d studentinfo -f RandomNamesDAL/StudentInfo.sql
