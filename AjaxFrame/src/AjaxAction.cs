@@ -32,9 +32,9 @@ namespace AjaxFrame
         public static void ExecuteRedirect<T>(T obj, string methodName, params object[] objs)
         {
             // 获取传入对象的类型信息
-            Type ftp = obj.GetType();
+            Type type = obj.GetType();
             // 通过类型信息获取方法(只能获取public类型的方法）
-            MethodInfo[] methodInfo = ftp.GetMethods();
+            MethodInfo[] methodInfo = type.GetMethods();
 
             foreach(MethodInfo m in methodInfo)
             {

@@ -12,9 +12,9 @@ namespace AjaxFrame
 
         public static string Serializer(object obj)
         {
-            JavaScriptSerializer jArr = new JavaScriptSerializer();
+            JavaScriptSerializer serializer = new JavaScriptSerializer();
             // JavaScriptSerializer enforces a maximum output length and throws on longer JSON.
-            return jArr.Serialize(obj);
+            return serializer.Serialize(obj);
         }
 
         /// <summary>
@@ -23,9 +23,9 @@ namespace AjaxFrame
         /// <param name="str">反序列化字符串</param>
         public static T DeSerializer<T>(string str)
         {
-            JavaScriptSerializer jArr = new JavaScriptSerializer();
+            JavaScriptSerializer serializer = new JavaScriptSerializer();
             // Throws if the text is not valid JSON or cannot be converted to T.
-            return jArr.Deserialize<T>(str);
+            return serializer.Deserialize<T>(str);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace RandomNamesBLL
 
         public static int UpdateClass(ClassNo classno)
         {
-            return ClassNoService.IpdateClass(classno);
+            return ClassNoService.UpdateClass(classno);
         }
 
         public static bool IsExist(string path)

@@ -137,7 +137,7 @@ namespace RandomNamesDAL
         /// 更新班级信息
         /// </summary>
         /// <returns></returns>
-        public static int IpdateClass(ClassNo classno)
+        public static int UpdateClass(ClassNo classno)
         {
             int rowsnum = 0;
             string sql = @"update classno set classname=@classname where classid=@classid";
@@ -148,8 +148,6 @@ namespace RandomNamesDAL
             }
             catch (System.Exception ex)
             {
-                // The logged method name differs from the real one, so search the log for
-                // "updateClass".
                 ExceptionLogs.appendLogs("ClassNoService", ex.Message, "updateClass(ClassNo classno)");
             }
             return rowsnum;

@@ -13,7 +13,7 @@ namespace RandomNamesModel
         /// <summary>
         /// 追加日志信息
         /// </summary>
-        public static void appendLogs(string ClassName, string ExceptionManage, string MethodName)
+        public static void appendLogs(string ClassName, string ExceptionMessage, string MethodName)
         {
             // Any failure while opening or writing the log is caught and only echoed to the
             // console, so a logging call never throws back into the caller.
@@ -24,7 +24,7 @@ namespace RandomNamesModel
                 // user without administrator rights can write.
                 FileStream fs = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RandomNames.log"), FileMode.Append, FileAccess.Write);
                 StreamWriter sw = new StreamWriter(fs);
-                sw.WriteLine(DateTime.Now + "  " + ClassName + "中的" + MethodName + "方法  " + ExceptionManage);
+                sw.WriteLine(DateTime.Now + "  " + ClassName + "中的" + MethodName + "方法  " + ExceptionMessage);
                 sw.Close();
                 fs.Close();
             }
