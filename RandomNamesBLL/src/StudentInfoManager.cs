@@ -11,8 +11,7 @@ namespace RandomNamesBLL
     {
         public static int AddStu(StudentInfo studentinfo)
         {
-            int result = StudentInfoService.AddStu(studentinfo);
-            return result;
+            return StudentInfoService.AddStu(studentinfo);
         }
 
         public static bool IsNewStu(string stuno)

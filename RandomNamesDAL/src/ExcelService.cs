@@ -22,7 +22,7 @@ namespace RandomNamesDAL
                 // This starts a real Excel process, so Excel must be installed on the machine
                 // running this code.
                 Excel.Application xlApp = new Excel.ApplicationClass();
-                Excel.Workbook xlBook = (Excel.Workbook)(xlApp.Workbooks.Add(System.Reflection.Missing.Value));
+                Excel.Workbook xlBook = xlApp.Workbooks.Add(System.Reflection.Missing.Value);
                 // A new workbook is assumed to open with three sheets, so only the tables beyond
                 // three get extra sheets. For example, 5 tables add 2 sheets.
                 if (3 < DataTableList.Count)
@@ -43,12 +43,12 @@ namespace RandomNamesDAL
                     Excel.Worksheet xlSheet = (Excel.Worksheet)xlBook.Sheets[j + 1];
                     // Sheet names must be unique and valid for Excel, or the assignment throws and
                     // the whole export returns false.
-                    xlSheet.Name = Titles[j].ToString().Trim();
+                    xlSheet.Name = Titles[j].Trim();
 
                     for (int i = 1; i <= DataTableList[j].Columns.Count; i++)
                     {
                         //创造列
-                        xlSheet.Cells[1, i] = DataTableList[j].Columns[i - 1].ColumnName.ToString();
+                        xlSheet.Cells[1, i] = DataTableList[j].Columns[i - 1].ColumnName;
                     }
 
                     //创造行
